@@ -51,6 +51,18 @@ public class Host
             return;
         }
         Console.WriteLine("> " + line.Trim());
+        try
+        {
+            Run(words);
+        }
+        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+        {
+            Console.WriteLine("cannot " + line.Trim() + ": " + e.Message);
+        }
+    }
+
+    private void Run(string[] words)
+    {
         switch (words[0])
         {
             case "frames":
@@ -215,7 +227,7 @@ public class Host
         nearest.ApplyDamage(nearest.hitPoints);
     }
 
-    /// <summary>Each active panel with its labels' texts, sprites' names and toggles' values.</summary>
+    /// <summary>Each active panel with its labels' texts, sprites' names, textures' sizes and toggles' values.</summary>
     public static string Show()
     {
         StringBuilder text = new StringBuilder();
@@ -239,6 +251,11 @@ public class Host
                 else if (sprite != null)
                 {
                     text.AppendLine("  " + name + " sprite=" + sprite.spriteName + Extra(widget));
+                }
+                else if (widget is UITexture)
+                {
+                    Texture texture = ((UITexture)widget).mainTexture;
+                    text.AppendLine("  " + name + " texture=" + texture.width + "x" + texture.height + Extra(widget));
                 }
                 else if (widget.alpha < 1f)
                 {
@@ -291,6 +308,11 @@ public class Host
         if (widget.color != Color.white)
         {
             extra += " color=" + widget.color;
+        }
+        // A width other than UIWidget's default, e.g. the crosshair's spread.
+        if (widget.width != 100)
+        {
+            extra += " width=" + widget.width;
         }
         return extra;
     }

@@ -25,7 +25,8 @@ public static class Scenes
         controller.widgetADDialog.goWidgetRoot.SetActive(false);
         Make<WidgetTouchEffect>("WidgetTouchEffect", null, effect =>
         {
-            effect.goEffectPrefab = Template("TouchEffect");
+            // Active, as the prefab asset is: the clone's particles must be active to be found.
+            effect.goEffectPrefab = Child("TouchEffect", null);
             Make<ParticleSystem>("Sparks", effect.goEffectPrefab.transform);
         });
     }
@@ -57,6 +58,7 @@ public static class Scenes
             manager.tutorialPlayerBirthPos = Child("TutorialBirthPos", manager.transform).transform;
             manager.playerBirthPos = new[] { Child("BirthPos1", manager.transform).transform, Child("BirthPos2", manager.transform).transform };
             manager.playerBirthPos[1].position = new Vector3(10, 0, 0);
+            manager.tutorialPlayerBirthPos.position = new Vector3(0, 0, -10);
             GameObject npc = Template("Zombie");
             npc.layer = 13;
             npc.AddComponent<AI>();
@@ -68,7 +70,11 @@ public static class Scenes
                 Drop(PropData.PROP_ID_SOUL, 5, 30, "Soul"),
                 Drop(PropData.PROP_ID_DIAMOND, 1, 10, "Diamond")
             };
-            manager.waves = new[] { new WaveManager.Wave { npcPrefab = npc, npcCount = 3 } };
+            manager.waves = new WaveManager.Wave[7];
+            for (int day = 0; day < manager.waves.Length; day++)
+            {
+                manager.waves[day] = new WaveManager.Wave { npcPrefab = npc, npcCount = day + 2 };
+            }
         });
 
         BattleUIController controller = Make<BattleUIController>("BattleUIController", null, ui =>
@@ -119,9 +125,16 @@ public static class Scenes
         Add<UIWidget>(pads.fireDPad.goFireRoot);
         pads.fireDPad.goMainBtn.transform.SetParent(pads.fireDPad.goFireRoot.transform);
         Add<UISprite>(pads.fireDPad.goMainBtn).spriteName = "FireButton";
-        pads.fireDPad.goMainBtn.transform.position = new Vector2(1.2f, -0.5f);
+        pads.fireDPad.goFireRoot.transform.position = new Vector2(1.2f, -0.5f);
         Add<UIWidget>(panels.panelScreenEffect.widgetPain.goPain);
         panels.panelScreenEffect.widgetPain.goPain.SetActive(false);
+        // The day number and the wave-done banner each show their label, hidden until a wave.
+        WidgetWave wave = panels.panelWave.widgetWave;
+        wave.waveNumLabel.transform.SetParent(wave.goWidgetWaveNum.transform);
+        wave.waveCompeleteLabel.transform.SetParent(wave.goWidgetWaveCompelete.transform);
+        wave.waveCompeleteLabel.text = "Wave complete";
+        wave.goWidgetWaveNum.SetActive(false);
+        wave.goWidgetWaveCompelete.SetActive(false);
         Make<WidgetFPS>("WidgetFPS", null);
     }
 
@@ -157,7 +170,16 @@ public static class Scenes
         Set(stack, "goPrefabPanelLoading", Prefab<PanelLoading>("PanelLoading").gameObject);
         Set(stack, "goPrefabPanelRate", Prefab<PanelRate>("PanelRate").gameObject);
         Set(stack, "goPrefabPanelSkillUpgrade", SkillPrefab());
-        Set(stack, "goPrefabPanelToast", Prefab<PanelToast>("PanelToast", toast => toast.tweener = Make<TweenAlpha>("tweener", toast.transform)).gameObject);
+        Set(stack, "goPrefabPanelToast", Prefab<PanelToast>("PanelToast", toast =>
+        {
+            // The notice fades away over 3 s.
+            Add<UIWidget>(toast.gameObject);
+            TweenAlpha fade = Add<TweenAlpha>(toast.gameObject);
+            fade.from = 1f;
+            fade.to = 0f;
+            fade.duration = 3f;
+            toast.tweener = fade;
+        }).gameObject);
     }
 
     private static void Set(object target, string field, object value)
@@ -169,13 +191,12 @@ public static class Scenes
     {
         PanelShop shop = Prefab<PanelShop>("PanelShop", panel =>
         {
-            panel.shopPistol = Category<ShopPistol, ShopItemPistol>(panel, "shopPistol", Coins("WPN010201", 500), Coins("WPN010202", 1500));
-            panel.shopRifle = Category<ShopRifle, ShopItemRifle>(panel, "shopRifle", Coins("WPN010301", 2000), Coins("WPN010401", 3000), Coins("WPN010501", 2500), Coins("WPN010502", 3500), Coins("WPN010601", 5000));
-            ShopRifle rifles = (ShopRifle)panel.shopRifle;
-            rifles.legendWeapon = Item<ShopItemRifle>(panel.transform, "legendWeapon", Price("WPN010503", 1, PropData.PROP_ID_DIAMOND, 200));
-            panel.shopKnife = Category<ShopKnife, ShopItemKnife>(panel, "shopKnife", Coins("WPN010101", 300));
-            panel.shopSupply = Category<ShopSupply, ShopItemSupply>(panel, "shopSupply", Coins(PropData.PROP_ID_GRENADE, 200), Coins(PropData.PROP_ID_AID, 300), Price(PropData.PROP_ID_REVIVE, 1, PropData.PROP_ID_DIAMOND, 10));
-            panel.shopMercenary = Category<ShopMercenary, ShopItemMercenary>(panel, "shopMercenary", Coins("MRC000001", 1000), Price("MRC000002", 1, PropData.PROP_ID_DIAMOND, 50));
+            panel.shopPistol = Category<ShopPistol, ShopItemPistol>(panel, "shopPistol", null, Coins("WPN010201", 500), Coins("WPN010202", 1500));
+            panel.shopRifle = Category<ShopRifle, ShopItemRifle>(panel, "shopRifle", rifles => rifles.legendWeapon = Item<ShopItemRifle>(panel.transform, "legendWeapon", Price("WPN010503", 1, PropData.PROP_ID_DIAMOND, 200)),
+                Coins("WPN010301", 2000), Coins("WPN010401", 3000), Coins("WPN010501", 2500), Coins("WPN010502", 3500), Coins("WPN010601", 5000));
+            panel.shopKnife = Category<ShopKnife, ShopItemKnife>(panel, "shopKnife", null, Coins("WPN010101", 300));
+            panel.shopSupply = Category<ShopSupply, ShopItemSupply>(panel, "shopSupply", null, Coins(PropData.PROP_ID_GRENADE, 200), Coins(PropData.PROP_ID_AID, 300), Price(PropData.PROP_ID_REVIVE, 1, PropData.PROP_ID_DIAMOND, 10));
+            panel.shopMercenary = Category<ShopMercenary, ShopItemMercenary>(panel, "shopMercenary", null, Coins("MRC000001", 1000), Price("MRC000002", 1, PropData.PROP_ID_DIAMOND, 50));
             panel.freeItems.Add(Item<ShopItemAD>(panel.transform, "freeCoin", Price(PropData.PROP_ID_COIN, 500, PropData.PROP_ID_COIN, 0)));
             panel.freeItems.Add(Item<ShopItemAD>(panel.transform, "freeGrenade", Price(PropData.PROP_ID_GRENADE, 1, PropData.PROP_ID_COIN, 0)));
             foreach (ShopCategory category in new[] { panel.shopPistol, panel.shopRifle, panel.shopKnife, panel.shopSupply, panel.shopMercenary })
@@ -189,10 +210,10 @@ public static class Scenes
         return shop.gameObject;
     }
 
-    private static TCategory Category<TCategory, TItem>(PanelShop shop, string name, params ShopItemData[] items)
+    private static TCategory Category<TCategory, TItem>(PanelShop shop, string name, Action<TCategory> setUp, params ShopItemData[] items)
         where TCategory : ShopCategory where TItem : ShopItem
     {
-        TCategory category = Make<TCategory>(name, shop.transform);
+        TCategory category = Make<TCategory>(name, shop.transform, setUp);
         foreach (ShopItemData data in items)
         {
             Item<TItem>(category.transform, data.ID, data);
@@ -205,7 +226,9 @@ public static class Scenes
         return Make<T>(name, parent, item =>
         {
             item.itemData = data;
-            Add<UIToggle>(item.goBtnEquip = Child("goBtnEquip", item.transform));
+            // The equip button shows only for what is owned.
+            item.goHave = Child("goHave", item.transform);
+            Add<UIToggle>(item.goBtnEquip = Child("goBtnEquip", item.goHave.transform));
         });
     }
 
@@ -238,7 +261,14 @@ public static class Scenes
             }
         });
         panel.goTutorialFinger.transform.SetParent(panel.goSkillTutorial.transform);
+        Add<UISprite>(panel.goTutorialFinger).spriteName = "Finger";
         panel.goTutorialDest0.transform.position = panel.skillItems[8].transform.position;
+        // The chosen skill's details and its upgrade button sit under the active item root.
+        foreach (Component part in new Component[] { panel.activeItemIcon, panel.activeItemNameLabel, panel.activeItemDspLabel, panel.activeItemLevelLabel, panel.activeItemFromLabel, panel.activeItemToLabel, panel.soulCostLabel, panel.goBtnUpgrade.transform })
+        {
+            part.transform.SetParent(panel.goActiveItemRoot.transform);
+        }
+        panel.goBtnUpgrade.transform.position = panel.goTutorialDest1.transform.position = new Vector3(0.5f, -0.5f, 0);
         return panel.gameObject;
     }
 

@@ -317,9 +317,9 @@ public class GlobalDataBase : MonoBehaviour
         ArchiveWeaponData WeaponData = QueryWeaponDataInArchive(archiveData.WeaponBaseID);
         if (WeaponData != null)
         {
-            archiveData.Count++;
+            WeaponData.Count++;
             Debug.Log("增加既有武器" + archiveData.ToString());
-            dbManagerUser.UpdateTable(archiveData);
+            dbManagerUser.UpdateTable(WeaponData);
             return true;
         }
         Debug.Log("插入新武器" + archiveData.ToString());
@@ -350,9 +350,9 @@ public class GlobalDataBase : MonoBehaviour
         ArchiveMercData mercData = QueryMercDataInArchive(archiveData.ID);
         if (mercData != null)
         {
-            archiveData.Count++;
+            mercData.Count++;
             Debug.Log("新增佣兵数量=" + mercData.Count + "/" + archiveData.ID);
-            dbManagerUser.UpdateTable(archiveData);
+            dbManagerUser.UpdateTable(mercData);
             return true;
         }
         dbManagerUser.Insert(archiveData);
@@ -553,7 +553,7 @@ public class GlobalDataBase : MonoBehaviour
         ArchiveMercData archiveData = new ArchiveMercData();
         archiveData.ID = mercData.ID;
         archiveData.Level = 1;
-        archiveData.IsEquiped = true;
+        archiveData.IsEquiped = false;
         archiveData.Count = 1;
         AddMercDataInArchive(archiveData);
     }

@@ -30,8 +30,11 @@ public class GlobalGoogleAds : MonoBehaviour
         _instance = this;
     }
 
-    // 测试模式使用测试广告位
-    public bool isAdsTestMode = false;
+    // 测试模式使用测试广告位，由 GlobalSetting 控制
+    public bool isAdsTestMode
+    {
+        get { return GlobalSetting.Instance.isAdsTestMode; }
+    }
 
     // 正式广告位
     public string bannerUnitId = "YOUR_BANNER_UNIT_ID";

@@ -142,6 +142,7 @@ public class PanelDPadFire : PanelBase
     {
         TouchID = -1;
         IsFireLook = false;
+        AtomInput.lookDirection = Vector2.zero;
 
         this.PanelDPControl.SmoothLookEnd();
     }

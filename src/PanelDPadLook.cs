@@ -196,6 +196,7 @@ public class PanelDPadLook : PanelBase
     private void TouchStop()
     {
         TouchID = -1;
+        AtomInput.lookDirection = Vector2.zero;
 
         this.SmoothLookEnd();
     }

@@ -150,6 +150,7 @@ public class PanelDPadMove : PanelBase
         goBgCircle.transform.position = realPos;
         goMainBtn.transform.position = realPos;
         TouchID = -1;
+        AtomInput.moveDirection = Vector2.zero;
         this.HideMoveDPadDelay();
     }
 

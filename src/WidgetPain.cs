@@ -38,6 +38,7 @@ public class WidgetPain : WidgetBase
 	public void FadeIn()
 	{
 		goPain.SetActive(true);
+		ShowPain();
 		// Stopping the pending fade first means repeated hits restart the hold time instead of
 		// fading mid-flash.
 		StopCoroutine("PainFadeOut");

@@ -1,7 +1,8 @@
 // Stand-in for the FPS asset's FPSPlayer: the player's hit points (kept equal to the save's Hp),
 // damage, healing, death and revival, invulnerability, restarting the map, and the controller's
 // side of AtomInput: each frame the buttons pressed are acted on where the stand-in can, printed
-// and cleared.
+// and cleared; the move and look directions, fire held and the aim assist's hold are printed
+// when they change.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -30,7 +31,8 @@ public class FPSPlayer : MonoBehaviour
     {
         get
         {
-            if (playerWeapons == null)
+            // Kept once found, as the asset's field is: scene teardown still reads it.
+            if (ReferenceEquals(playerWeapons, null))
             {
                 playerWeapons = GetComponent<PlayerWeapons>();
             }
@@ -39,6 +41,10 @@ public class FPSPlayer : MonoBehaviour
     }
 
     private Coroutine invulnerableRoutine;
+    private Vector2 lastMove;
+    private Vector2 lastLook;
+    private bool lastFireHold;
+    private bool lastAimFollowing;
 
     void Start()
     {
@@ -134,6 +140,28 @@ public class FPSPlayer : MonoBehaviour
     // here for the frame it was set in.
     void TakeInput()
     {
+        // The held states are printed when they change.
+        if (AtomInput.moveDirection != lastMove)
+        {
+            lastMove = AtomInput.moveDirection;
+            Debug.Log("Player move " + lastMove);
+        }
+        if (AtomInput.lookDirection != lastLook)
+        {
+            lastLook = AtomInput.lookDirection;
+            Debug.Log("Player look " + lastLook);
+        }
+        if (AtomInput.fireHold != lastFireHold)
+        {
+            lastFireHold = AtomInput.fireHold;
+            Debug.Log("Player fire held: " + lastFireHold);
+        }
+        if (IsAimFollowing != lastAimFollowing)
+        {
+            lastAimFollowing = IsAimFollowing;
+            Debug.Log("Player aim follow: " + lastAimFollowing);
+        }
+
         List<string> inputs = new List<string>();
 
         if (AtomInput.selectWeaponPress)

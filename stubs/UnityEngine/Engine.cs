@@ -377,7 +377,8 @@ namespace UnityEngine
         private static void CallOnDestroy(Component component)
         {
             Behaviour behaviour = component as Behaviour;
-            if (behaviour != null && behaviour.awoken)
+            // Not ==: a destroyed object compares equal to null.
+            if (!ReferenceEquals(behaviour, null) && behaviour.awoken)
             {
                 Call(behaviour, "OnDestroy", null);
             }
