@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -293,12 +295,19 @@ public class LoginTests
             + "\",\"ADIconVersion1\":2,\"ADUrl1\":\"https://example.com/gunwar\",\"ADSNName1\":\"gunwar\",\"IsADValid3\":true,\"ADName3\":\"0\","
             + "\"IsADValid4\":true,\"ADName4\":\"Lost\",\"ADIcon4\":\"file:///nowhere/4.png\",\"ADIconVersion4\":3}]");
 
+        // The icons download in the background.
+        for (int i = 0; i < 300 && Engine.Log.Count(line => line.StartsWith("保存icon=1") || line.StartsWith("数据请求错误！file:///nowhere")) < 2; i++)
+        {
+            Thread.Sleep(10);
+            game.Run("frames 1");
+        }
+
         string shown = game.Show();
         Assert.Contains("widgetADItem/goWidgetRoot/1/name = \"Gun War\"", shown);
         Assert.Contains("widgetADItem/goWidgetRoot/3/name = \"\"", shown);
         Assert.DoesNotContain("goWidgetRoot/2/", shown);
         Assert.Contains("widgetADItem/goWidgetRoot/1/icon texture=64x32", shown);
-        ArchiveADData saved = GlobalDataBase.Instance.QueryADDataInArchive(); File.WriteAllLines("/tmp/login-dbg-log.txt", Engine.Log);
+        ArchiveADData saved = GlobalDataBase.Instance.QueryADDataInArchive();
         Assert.Equal(2, saved.ADIconVersion1);
         Assert.Equal(0, saved.ADIconVersion4);
 
@@ -347,18 +356,20 @@ public class LoginTests
 
     /// <summary>
     /// A game whose first start ended at death: the death panel's exit, the skill panel's continue
-    /// and the login main panel. The online parameter "Trigger" is set when given.
+    /// and the login main panel; restarted with the online parameter "Trigger" when given.
     /// </summary>
     private static Game LoginMain(string trigger = null)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        if (trigger != null)
-        {
-            File.WriteAllText(Path.Combine(dir, "DataEyeParams.json"), "{\"Trigger\":" + trigger + "}");
-        }
-        Game game = new Game(dir);
+        Game game = new Game();
         game.Run("click goBtnOk", "frames 60", "hurt 200", "frames 300", "click panelDie/goBtnExit", "frames 2", "click goBtnContinue", "frames 200");
+        if (trigger == null)
+        {
+            return game;
+        }
+        game.Run("quit");
+        File.WriteAllText(Path.Combine(game.SaveDir, "DataEyeParams.json"), "{\"Trigger\":" + trigger + "}");
+        game = new Game(game.SaveDir);
+        game.Run("frames 5");
         return game;
     }
 
