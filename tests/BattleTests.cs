@@ -46,8 +46,8 @@ public class BattleTests
         game.Run("click goBtnOk", "frames 8");
         Assert.DoesNotContain("Dialogue1_Line2", game.Show());
 
-        game.Run("frames 200");
-        Assert.Contains("Dialogue1_Line2 = \"Dialogue1_Line2\"", game.Show());
+        game.Run("frames 400");
+        Assert.Contains("Dialogue1_Line2 = \"Take the knife and the pistol. The shop sells the rest.\"", game.Show());
         Assert.Equal(0f, Time.timeScale);
 
         game.Run("click dialogue1/goWidgetRoot/goBtnContinue", "frames 60", "hurt 30");
