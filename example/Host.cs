@@ -27,7 +27,7 @@ public class Host
         Engine.Reset();
         Directory.CreateDirectory(saveDir);
         Application.persistentDataPath = saveDir;
-        Application.bundleIdentifier = "com.atom.zombieshooter";
+        Application.bundleIdentifier = "com.example.shooter";
         Application.version = "1.0.0";
         Screen.width = 1280;
         Screen.height = 720;

@@ -162,7 +162,7 @@ public class LoginTests
 
         Assert.Equal(2, Game.User.RateTimes);
         Assert.Contains("DataEye: onEvent 点击评分 登录页面", Engine.Log);
-        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.atom.zombieshooter", Engine.Log);
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.shooter", Engine.Log);
     }
 
     [Fact]
@@ -172,7 +172,7 @@ public class LoginTests
         game.Run("click goBtnShare");
 
         Assert.Contains(Engine.Log, line => line.StartsWith("Android startActivity")
-            && line.Contains("extra.TEXT, How many days can you survive? Get it here:https://play.google.com/store/apps/details?id=com.atom.zombieshooter)"));
+            && line.Contains("extra.TEXT, How many days can you survive? Get it here:https://play.google.com/store/apps/details?id=com.example.shooter)"));
     }
 
     [Fact]
