@@ -685,7 +685,7 @@ public class PanelBattleMainUI : PanelBase
             widgetWeapon.ammo += bulletCount;
 
             //子弹最大值
-            int maxAmount = (widgetWeapon.WeaponData.MagMax * widgetWeapon.WeaponData.MagCapacity);
+            int maxAmount = (GlobalDataBase.Instance.GetMagMaxWithSkill(widgetWeapon.WeaponData.MagMax) * widgetWeapon.WeaponData.MagCapacity);
 
             if (widgetWeapon.ammo >= maxAmount)
                 widgetWeapon.ammo = maxAmount;

@@ -109,7 +109,7 @@ public class WidgetADItem : WidgetBase
         {
             return;
         }
-        UITexture icon = goADItem.GetComponentInChildren<UITexture>();
+        UITexture icon = goADItem.GetComponentInChildren<UITexture>(true);
         byte[] textureBytes = File.ReadAllBytes(iconPath);
         // The new texture takes the current texture's size only as a starting point; LoadImage
         // replaces it with the file's own dimensions.

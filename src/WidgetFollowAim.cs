@@ -89,6 +89,13 @@ public class WidgetFollowAim : WidgetBase
         {
             return;
         }
+        // A locked enemy that died is gone with the aim point under it: the lock is let go, and the
+        // raycast below may lock the next enemy.
+        if (AimTargetEnemy == null)
+        {
+            AimFollowRelease();
+            return;
+        }
         // Turns the camera before the raycast in WidgetAimBase, keeping the ray on the locked
         // target.
         mainCamTransform.LookAt(AimPoint.transform);
@@ -135,6 +142,11 @@ public class WidgetFollowAim : WidgetBase
 	{
         AimTargetEnemy = null;
         AimTargetCollider = null;
+		if(AimPoint == null)
+		{
+			AimPoint = new GameObject("AimPoint");
+			AimPoint.SetActive(false);
+		}
 		AimPoint.transform.parent = this.gameObject.transform;
 		AimPoint.transform.position = Vector3.zero;
 		

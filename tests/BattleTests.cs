@@ -169,22 +169,27 @@ public class BattleTests
     }
 
     [Fact]
-    public void EveryNKillsTheSkillsHealAndAddBullets()
+    public void EveryNKillsTheSkillsHealAndAddBulletsUpToTheMagazineSkillsCapacity()
     {
         Game game = new Game();
         Skill("SKL000015", 3);
         Skill("SKL000014", 3);
+        Skill("SKL000002", 3);
         Game.User.KillCount = 8;
-        Start(game);
+        game.Run("click goBtnOk", "frames 300");
+        ArchiveWeaponData pistol = GlobalDataBase.Instance.QueryWeaponDataInArchive("WPN010201");
+        pistol.Bullet = 52;
+        GlobalDataBase.Instance.UpdateWeaponDataInArchive(pistol);
+        game.Run("click dialogue1/goWidgetRoot/goBtnContinue", "frames 600");
 
         game.Run("hurt 50", "kill", "frames 2");
         Assert.Equal("50", Label("hpLabel"));
-        Assert.Equal("0/0", Label("ammoLabel"));
+        Assert.Equal("12/40", Label("ammoLabel"));
 
         game.Run("kill", "frames 2");
         Assert.Equal(10, Game.User.KillCount);
         Assert.Equal("65", Label("hpLabel"));
-        Assert.Equal("0/30", Label("ammoLabel"));
+        Assert.Equal("12/70", Label("ammoLabel"));
     }
 
     [Fact]

@@ -80,10 +80,14 @@ public class ServiceTests
     }
 
     [Fact]
-    public void NewerIconsAreDownloadedSavedAndShown()
+    public void NewerIconsAreDownloadedSavedAndShownEvenUnderTheLanguagePanel()
     {
         string a = Png(64, 64), b = Png(32, 48);
-        Game game = Saved(Slot(1, a, 2), Slot(3, b, 1));
+        // A first start: login main is hidden under the language panel when the icons arrive.
+        string saveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(saveDir);
+        WriteTrigger(saveDir, Slot(1, a, 2), Slot(3, b, 1));
+        Game game = new Game(saveDir);
 
         Until(game, "保存icon=1");
         Until(game, "保存icon=3");
@@ -92,9 +96,11 @@ public class ServiceTests
         Assert.Equal(File.ReadAllBytes(b), File.ReadAllBytes(Path.Combine(game.SaveDir, "3.png")));
         ArchiveADData ad = GlobalDataBase.Instance.QueryADDataInArchive();
         Assert.Equal(new[] { 2, 0, 1 }, new[] { ad.ADIconVersion1, ad.ADIconVersion2, ad.ADIconVersion3 });
-        string shown = game.Show();
-        Assert.Contains("goWidgetRoot/1/icon texture=64x64", shown);
-        Assert.Contains("goWidgetRoot/3/icon texture=32x48", shown);
+        Assert.DoesNotContain("panelLoginMainUI", game.Show());
+        WidgetADItem item = LoginUIController.Instance.panelStack.panelLoginMainUI.GetComponentInChildren<WidgetADItem>(true);
+        Texture icon1 = item.goADItem1.GetComponentInChildren<UITexture>(true).mainTexture;
+        Texture icon3 = item.goADItem3.GetComponentInChildren<UITexture>(true).mainTexture;
+        Assert.Equal("64x64 32x48", icon1.width + "x" + icon1.height + " " + icon3.width + "x" + icon3.height);
     }
 
     [Fact]

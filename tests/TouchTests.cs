@@ -135,11 +135,19 @@ public class TouchTests
     }
 
     [Fact]
-    public void AimAssistHoldsTheEnemyUntilALookTurnsAwayAndShotsThenMiss()
+    public void AimAssistHoldsTheEnemyPassesToTheNextWhenItDiesUntilALookTurnsAwayAndShotsThenMiss()
     {
         Game game = Battle();
         AllWeapons(game);
         List<string> wave = Lines(game, "Player aim", "frames 310");
+        WidgetFollowAim follow = Object.FindObjectOfType<WidgetFollowAim>();
+        GameObject first = follow.AimTargetEnemy;
+        List<string> killed = Lines(game, "Player aim", "kill", "frames 2");
+        string next = game.Show();
+        Assert.Empty(killed);
+        Assert.True(follow.AimTargetEnemy != null && follow.AimTargetEnemy != first);
+        Assert.Contains("color=red", next);
+
         List<string> look = Lines(game, "Player aim", "press lookDPad/goTouchArea 900 400", "drag 902 400", "drag 904 400",
             "drag 906 400", "drag 908 400", "drag 1008 400", "frames 2", "release", "frames 2");
         string away = game.Show();

@@ -32,9 +32,9 @@ namespace UnityEngine
             return gameObject.GetComponent(type);
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return gameObject.GetComponentInChildren<T>();
+            return gameObject.GetComponentInChildren<T>(includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
