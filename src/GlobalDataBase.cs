@@ -447,6 +447,11 @@ public class GlobalDataBase : MonoBehaviour
 
     void OnApplicationQuit()
     {
+        // A second instance holds no cache and does not own the DBs.
+        if (_instance != this)
+        {
+            return;
+        }
         Debug.Log("退出游戏，保存进度！");
         // Listeners run first so they can write their state into CachedUserData before it is
         // saved. The DBs are released only after the save.
@@ -470,7 +475,7 @@ public class GlobalDataBase : MonoBehaviour
     {
         // This saves only when the app goes to the background, since a mobile app may be killed
         // there without OnApplicationQuit.
-        if (pauseStatus)
+        if (pauseStatus && _instance == this)
         {
             Debug.Log("暂停游戏，保存进度！");
             ChangeApp();

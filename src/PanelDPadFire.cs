@@ -179,7 +179,7 @@ public class PanelDPadFire : PanelBase
 
     private void HandlerSnipe(bool pressed)
     {
-        AtomInput.zoomHold = true;
+        AtomInput.zoomHold = pressed;
 
         if (pressed)
         {

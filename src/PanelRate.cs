@@ -44,7 +44,7 @@ public class PanelRate : PanelBase
         GlobalDataBase.Instance.CachedUserData.RateTimes++;
         // Only the "like" answer opens the store rating page.
         GlobalPlatformUtil.Instance.Rate(GlobalSetting.Instance.GetRateURL());
-        BattleUIController.Instance.BattleStack.HideDialog(PanelStack.BattleRate);
+        HideEnter();
     }
 
     public void OnBtnNoRateClick(GameObject go)
@@ -52,6 +52,6 @@ public class PanelRate : PanelBase
         GlobalAnalyse.CountEventRate("评分弹窗 不喜欢");
 
         GlobalDataBase.Instance.CachedUserData.RateTimes++;
-        BattleUIController.Instance.BattleStack.HideDialog(PanelStack.BattleRate);
+        HideEnter();
     }
 }

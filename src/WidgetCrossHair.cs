@@ -39,6 +39,7 @@ public class WidgetCrossHair : WidgetBase
 
     private void OnDestroy()
     {
+        widgetAimBase.OnAimHit -= OnAimHit;
     }
 
     private void Update()

@@ -105,10 +105,10 @@ public class ShopTests
         Assert.True(Equipped(game, "MRC000001"));
         Assert.False(Equipped(game, "MRC000002"));
 
-        game.Run("click shopMercenary/MRC000002/goBtnBuy");
+        game.Run("click shopMercenary/MRC000001/goBtnBuy", "click shopMercenary/MRC000001/goBtnBuy");
 
-        Assert.Equal(2, GlobalDataBase.Instance.QueryPropAmount("MRC000002"));
-        Assert.Single(GlobalDataBase.Instance.QueryMercDatasInArchive(), merc => merc.IsEquiped);
+        Assert.Equal(3, GlobalDataBase.Instance.QueryPropAmount("MRC000001"));
+        Assert.Equal("MRC000001", Assert.Single(GlobalDataBase.Instance.QueryMercDatasInArchive(), merc => merc.IsEquiped).ID);
     }
 
     [Fact]

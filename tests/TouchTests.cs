@@ -77,9 +77,11 @@ public class TouchTests
 
         game.Run("press " + Fire + " 1072 180", "frames 2");
         string pressed = game.Show();
-        game.Run("release", "frames 2");
+        List<string> zoom = Lines(game, "Player zoom", "release", "frames 2");
 
         Assert.Contains("Weapon in hand: WPN010401", Engine.Log);
+        Assert.Contains("Player zoom held: True", Engine.Log);
+        Assert.Equal(new[] { "Player zoom held: False" }, zoom);
         Assert.DoesNotContain("crossHair", sniper);
         Assert.Contains("/fireDPad/goFireRoot at (1.20, -0.50, 0.00) alpha=0.00", pressed);
         Assert.Contains("Weapon WPN010401 fires, bullets 4/20", Engine.Log);

@@ -1,8 +1,8 @@
 // Stand-in for the FPS asset's FPSPlayer: the player's hit points (kept equal to the save's Hp),
 // damage, healing, death and revival, invulnerability, restarting the map, and the controller's
 // side of AtomInput: each frame the buttons pressed are acted on where the stand-in can, printed
-// and cleared; the move and look directions, fire held and the aim assist's hold are printed
-// when they change.
+// and cleared; the move and look directions, fire held, zoom held and the aim assist's hold are
+// printed when they change.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -44,6 +44,7 @@ public class FPSPlayer : MonoBehaviour
     private Vector2 lastMove;
     private Vector2 lastLook;
     private bool lastFireHold;
+    private bool lastZoomHold;
     private bool lastAimFollowing;
 
     void Start()
@@ -135,9 +136,9 @@ public class FPSPlayer : MonoBehaviour
         GlobalDataBase.Instance.CachedUserData.Hp = Mathf.FloorToInt(hitPoints);
     }
 
-    // The HUD's buttons set these flags and never clear them (only fireHold, which the fire pad
-    // sets and clears, and the look and move directions are kept up by the UI), so each is taken
-    // here for the frame it was set in.
+    // The HUD's buttons set these flags and never clear them (only fireHold and zoomHold, which the
+    // fire pad sets and clears, and the look and move directions are kept up by the UI), so each is
+    // taken here for the frame it was set in.
     void TakeInput()
     {
         // The held states are printed when they change.
@@ -155,6 +156,14 @@ public class FPSPlayer : MonoBehaviour
         {
             lastFireHold = AtomInput.fireHold;
             Debug.Log("Player fire held: " + lastFireHold);
+        }
+        if (AtomInput.zoomHold != lastZoomHold)
+        {
+            // The sights are up while zoom is held with a weapon that can zoom.
+            lastZoomHold = AtomInput.zoomHold;
+            WeaponBehavior weapon = PlayerWeaponsComponent.CurrentWeaponBehaviorComponent;
+            zoomed = lastZoomHold && weapon != null && weapon.canZoom;
+            Debug.Log("Player zoom held: " + lastZoomHold);
         }
         if (IsAimFollowing != lastAimFollowing)
         {
@@ -179,9 +188,9 @@ public class FPSPlayer : MonoBehaviour
             inputs.Add("selectPrevPress");
             PlayerWeaponsComponent.SelectWeapon(-1);
         }
-        if (AtomInput.zoomPress || AtomInput.zoomHold)
+        if (AtomInput.zoomPress)
         {
-            inputs.Add(AtomInput.zoomPress ? "zoomPress" : "zoomHold");
+            inputs.Add("zoomPress");
             WeaponBehavior weapon = PlayerWeaponsComponent.CurrentWeaponBehaviorComponent;
             zoomed = weapon != null && weapon.canZoom && !zoomed;
         }
@@ -212,7 +221,6 @@ public class FPSPlayer : MonoBehaviour
         Debug.Log("Player input: " + string.Join(", ", inputs));
 
         AtomInput.zoomPress = false;
-        AtomInput.zoomHold = false;
         AtomInput.reloadPress = false;
         AtomInput.fireModePress = false;
         AtomInput.jumpPress = false;
