@@ -506,15 +506,15 @@ public class GlobalDataBase : MonoBehaviour
         }
         switch(itemID)
         { 
-            case "MNY000001":
+            case PropData.PROP_ID_COIN:
                 CachedUserData.Coin += itemCount;
                 ChangeMoney();
                 return true;
-            case "MNY000002":
+            case PropData.PROP_ID_DIAMOND:
                 CachedUserData.Diamond += itemCount;
                 ChangeMoney();
                 return true;
-            case "MNY000003":
+            case PropData.PROP_ID_SOUL:
                 CachedUserData.Soul += itemCount;
                 ChangeMoney();
                 return true;
@@ -581,7 +581,7 @@ public class GlobalDataBase : MonoBehaviour
         }
         switch (itemID)
         {
-            case "MNY000001":
+            case PropData.PROP_ID_COIN:
                 // A currency is never taken below zero. A short balance returns false and leaves
                 // the balance unchanged.
                 if (CachedUserData.Coin < itemCount)
@@ -592,7 +592,7 @@ public class GlobalDataBase : MonoBehaviour
                     CachedUserData.Coin -= itemCount;
                     ChangeMoney();
                     return true;
-            case "MNY000002":
+            case PropData.PROP_ID_DIAMOND:
                 if (CachedUserData.Diamond < itemCount)
                     {
                         return false;
@@ -601,7 +601,7 @@ public class GlobalDataBase : MonoBehaviour
                 CachedUserData.Diamond -= itemCount;
                     ChangeMoney();
                     return true;
-            case "MNY000003":
+            case PropData.PROP_ID_SOUL:
                 if (CachedUserData.Soul < itemCount)
                     {
                         return false;
@@ -656,11 +656,11 @@ public class GlobalDataBase : MonoBehaviour
     {
         switch (itemID)
         {
-            case "MNY000001":
+            case PropData.PROP_ID_COIN:
                 return CachedUserData.Coin >= itemCount;
-            case "MNY000002":
+            case PropData.PROP_ID_DIAMOND:
                 return CachedUserData.Diamond >= itemCount;
-            case "MNY000003":
+            case PropData.PROP_ID_SOUL:
                 return CachedUserData.Soul >= itemCount;
             default:
                 ArchiveWeaponData archiveData = QueryWeaponDataInArchive(itemID);
@@ -687,11 +687,11 @@ public class GlobalDataBase : MonoBehaviour
     {
         switch (itemID)
         {
-            case "MNY000001":
+            case PropData.PROP_ID_COIN:
                 return CachedUserData.Coin;
-            case "MNY000002":
+            case PropData.PROP_ID_DIAMOND:
                 return CachedUserData.Diamond;
-            case "MNY000003":
+            case PropData.PROP_ID_SOUL:
                 return CachedUserData.Soul;
             default:
                 ArchiveWeaponData archiveData = QueryWeaponDataInArchive(itemID);
@@ -719,13 +719,13 @@ public class GlobalDataBase : MonoBehaviour
         int ret = 99;
         switch (itemID)
         {
-            case "WPN010701":
+            case PropData.PROP_ID_GRENADE:
                 break;
-            case "WPN010702":
+            case PropData.PROP_ID_AID:
                 ret = GetAidAmountMaxWithSkill(5);
                 break;
 
-            case "WPN010703":
+            case PropData.PROP_ID_REVIVE:
                 ret = 1;
                 break;
         }
@@ -737,11 +737,11 @@ public class GlobalDataBase : MonoBehaviour
         // Currencies always count as equipped.
         switch (itemID)
         {
-            case "MNY000001":
+            case PropData.PROP_ID_COIN:
                 return true;
-            case "MNY000002":
+            case PropData.PROP_ID_DIAMOND:
                 return true;
-            case "MNY000003":
+            case PropData.PROP_ID_SOUL:
                 return true;
             default:
                 ArchiveWeaponData archiveData = QueryWeaponDataInArchive(itemID);
@@ -781,12 +781,12 @@ public class GlobalDataBase : MonoBehaviour
         tableNameInArchive = typeof(ArchiveWeaponData).Name;
         CleanUpTableInArchive(tableNameInArchive);
 
-        AddProp("WPN010101", 1);
-        AddProp("WPN010201", 1);
+        AddProp(PropData.PROP_ID_START_KNIFE, 1);
+        AddProp(PropData.PROP_ID_START_PISTOL, 1);
 
         // This row exists only after the AddProp above. The starter weapon is left with no
         // bullets, and currencies are not touched here.
-        ArchiveWeaponData archiveData = QueryWeaponDataInArchive("WPN010201");
+        ArchiveWeaponData archiveData = QueryWeaponDataInArchive(PropData.PROP_ID_START_PISTOL);
         archiveData.Bullet = 0;
         UpdateWeaponDataInArchive(archiveData);
 
@@ -814,8 +814,8 @@ public class GlobalDataBase : MonoBehaviour
         tableNameInArchive = typeof(ArchiveWeaponData).Name;
         CleanUpTableInArchive(tableNameInArchive);
 
-        AddProp("WPN010101", 1);
-        AddProp("WPN010201", 1);
+        AddProp(PropData.PROP_ID_START_KNIFE, 1);
+        AddProp(PropData.PROP_ID_START_PISTOL, 1);
 
     }
 
@@ -830,7 +830,7 @@ public class GlobalDataBase : MonoBehaviour
     {
         // Reviving consumes one WPN010703, whose cap in QueryPropAmountMax is 1, and restores HP
         // to the skill-adjusted maximum.
-        if(!CostProp ("WPN010703", 1))
+        if(!CostProp (PropData.PROP_ID_REVIVE, 1))
         {
             return false;
         }
@@ -860,24 +860,24 @@ public class GlobalDataBase : MonoBehaviour
 
     public int GetMagCapacityWithSkill(int num)
     {
-        return num + GetSkillParam1("SKL000001");
+        return num + GetSkillParam1(SkillData.SKILL_Bullet_Storm);
     }
 
     public int GetMagMaxWithSkill(int num)
     {
-        return num + GetSkillParam1("SKL000002");
+        return num + GetSkillParam1(SkillData.SKILL_Magazine_Carrier);
     }
 
     public int GetAttkWithSkill(int num)
     {
-        return num + GetSkillParam1("SKL000003");
+        return num + GetSkillParam1(SkillData.SKILL_Assault_Force);
     }
 
     public float GetShotSpreadPercentWithSkill(float num)
     {
         // Param1 is a percentage cut. Spread 10 with param 30 gives 10 * 70 / 100 = 7, and a param
         // of 100 or more clamps the result to 0.
-        float skillParam1 = num * (100 - GetSkillParam1("SKL000004")) / 100;
+        float skillParam1 = num * (100 - GetSkillParam1(SkillData.SKILL_Calm_Hunter)) / 100;
         if (skillParam1 <= 0)
         {
             skillParam1 = 0;
@@ -888,29 +888,29 @@ public class GlobalDataBase : MonoBehaviour
     public int GetAidPointWithSkill()
     {
         // The result is a base of 20 aid points plus the skill bonus.
-        return 20 + GetSkillParam1("SKL000005");
+        return 20 + GetSkillParam1(SkillData.SKILL_Medic_Expert);
     }
 
 
     public int GetAidAmountMaxWithSkill(int num)
     {
-        return num + GetSkillParam1("SKL000006");
+        return num + GetSkillParam1(SkillData.SKILL_Emergency_Station);
     }
 
     public int GetHpMaxWithSkill(int num)
     {
-        return num + GetSkillParam1("SKL000007");
+        return num + GetSkillParam1(SkillData.SKILL_Good_Health);
     }
 
     public int GetDefWithSkill()
     {
-        return GetSkillParam1("SKL000008");
+        return GetSkillParam1(SkillData.SKILL_Iron_Skin);
     }
 
     public int GetSoulLeftWithSkill()
     {
         // This never returns more souls than the player currently holds.
-        int ret = GetSkillParam1("SKL000009");
+        int ret = GetSkillParam1(SkillData.SKILL_Soul_Guardian);
         if (ret > CachedUserData.Soul)
         {
             ret = CachedUserData.Soul;
@@ -920,23 +920,23 @@ public class GlobalDataBase : MonoBehaviour
 
     public int GetSoulPercentWithSkill()
     {
-        return GetSkillParam1("SKL000010");
+        return GetSkillParam1(SkillData.SKILL_Soul_Absorber);
     }
 
     public int GetCoinPercentWithSkill()
     {
-        return GetSkillParam1("SKL000011");
+        return GetSkillParam1(SkillData.SKILL_Cash_Printer);
     }
 
     public int GetMercAttkWithSkill()
     {
-        return GetSkillParam1("SKL000012");
+        return GetSkillParam1(SkillData.SKILL_Merc_Force);
     }
 
     public float GetMercShotSpreadPercentWithSkill(float num)
     {
         // This is the same percentage cut as GetShotSpreadPercentWithSkill, using SKL000013.
-        float skillParam1 = num * (100 - GetSkillParam1("SKL000013")) / 100;
+        float skillParam1 = num * (100 - GetSkillParam1(SkillData.SKILL_Merc_Commando)) / 100;
         if (skillParam1 <= 0)
         {
             skillParam1 = 0;
@@ -955,20 +955,20 @@ public class GlobalDataBase : MonoBehaviour
     /// </summary>
     public int GetRecoverBulletCost()
     {
-        return GetSkillParam1("SKL000014");
+        return GetSkillParam1(SkillData.SKILL_Merc_Leader);
     }
 
     public int GetRecoverBulletWithSkill()
     {
-        return GetSkillParam2("SKL000014");
+        return GetSkillParam2(SkillData.SKILL_Merc_Leader);
     }
     public int GetRecoverHpCost()
     {
-        return GetSkillParam1("SKL000015");
+        return GetSkillParam1(SkillData.SKILL_Vampire_Spirit);
     }
 
     public int GetRecoverHpWithSkill()
     {
-        return GetSkillParam2("SKL000015");
+        return GetSkillParam2(SkillData.SKILL_Vampire_Spirit);
     }
 }

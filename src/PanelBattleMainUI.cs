@@ -301,7 +301,7 @@ public class PanelBattleMainUI : PanelBase
     {
         // Grenades are paid for before the input flag is set; if the prop cannot be spent, the
         // throw never starts.
-        if (!GlobalDataBase.Instance.CostProp("WPN010701", 1))
+        if (!GlobalDataBase.Instance.CostProp(PropData.PROP_ID_GRENADE, 1))
         {
             return;
         }
@@ -405,7 +405,7 @@ public class PanelBattleMainUI : PanelBase
         if (GlobalDataBase.Instance.IsFullHp())
             return;
 
-        if (!GlobalDataBase.Instance.CostProp("WPN010702", 1))
+        if (!GlobalDataBase.Instance.CostProp(PropData.PROP_ID_AID, 1))
         {
             return;
         }
@@ -421,8 +421,8 @@ public class PanelBattleMainUI : PanelBase
 
     void RefreshWeaponNum()
     {
-        aidNumLabel.text = GlobalDataBase.Instance.QueryPropAmount("WPN010702").ToString();
-        grenadeNumLabel.text = GlobalDataBase.Instance.QueryPropAmount("WPN010701").ToString();
+        aidNumLabel.text = GlobalDataBase.Instance.QueryPropAmount(PropData.PROP_ID_AID).ToString();
+        grenadeNumLabel.text = GlobalDataBase.Instance.QueryPropAmount(PropData.PROP_ID_GRENADE).ToString();
     }
 
     void UpdateWeaponIcon()
@@ -444,7 +444,7 @@ public class PanelBattleMainUI : PanelBase
         weapon = fpsPlayer.PlayerWeaponsComponent.ColseInWeapon;
         if (weapon == null)
         {
-            weaponIconCloseIn.spriteName = "WPN010101";
+            weaponIconCloseIn.spriteName = PropData.PROP_ID_START_KNIFE;
         }
         else
         {
@@ -518,13 +518,13 @@ public class PanelBattleMainUI : PanelBase
 
             switch (item.dropID)
             {
-                case "MNY000001":
+                case PropData.PROP_ID_COIN:
                     goPopupPrefab = goPopupItemCoinPrefab;
                     break;
-                case "MNY000002":
+                case PropData.PROP_ID_DIAMOND:
                     goPopupPrefab = goPopupItemDiamondPrefab;
                     break;
-                case "MNY000003":
+                case PropData.PROP_ID_SOUL:
                     goPopupPrefab = goPopupItemSoulPrefab;
                     break;
             }
@@ -651,10 +651,10 @@ public class PanelBattleMainUI : PanelBase
         float enhancePercent = 0;
         switch (dropData.dropID)
         {
-            case "MNY000001"://金币
+            case PropData.PROP_ID_COIN://金币
                 enhancePercent = enhanceSkillCoin;
                 break;
-            case "MNY000003"://灵魂
+            case PropData.PROP_ID_SOUL://灵魂
                 enhancePercent = enhanceSkillSoul;
                 break;
         }

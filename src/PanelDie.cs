@@ -122,7 +122,7 @@ public class PanelDie : PanelBase
         if (reviveNumLabel != null)
         {
             // Shows how many of this prop the player owns.
-            reviveNumLabel.text = GlobalDataBase.Instance.QueryPropAmount("WPN010703").ToString();
+            reviveNumLabel.text = GlobalDataBase.Instance.QueryPropAmount(PropData.PROP_ID_REVIVE).ToString();
         }
     }
 

@@ -239,7 +239,7 @@ public class PanelSkillUpgrade : PanelBase
     /// </summary>
     private bool IsSoulEnough(string skillID, int costSoul)
     {
-        return GlobalDataBase.Instance.IsPropEnough("MNY000003", costSoul);
+        return GlobalDataBase.Instance.IsPropEnough(PropData.PROP_ID_SOUL, costSoul);
     }
 
     private void SkillUpgrade(string skillID, int toLevel)
@@ -247,7 +247,7 @@ public class PanelSkillUpgrade : PanelBase
         SkillData skillData = GlobalDataBase.Instance.QuerySkillDataInRO(skillID, toLevel);
 
         // If payment fails, the level stays unchanged.
-        if(!GlobalDataBase.Instance.CostProp("MNY000003", skillData.Soul))
+        if(!GlobalDataBase.Instance.CostProp(PropData.PROP_ID_SOUL, skillData.Soul))
         {
             return;
         }
@@ -307,7 +307,7 @@ public class PanelSkillUpgrade : PanelBase
         // ends the tutorial on the next check.
         if (TutorialStep == 0)
         {
-            SelectedSkill = GlobalDataBase.Instance.QuerySkillDataInArchive("SKL000009");
+            SelectedSkill = GlobalDataBase.Instance.QuerySkillDataInArchive(SkillData.SKILL_Soul_Guardian);
         }
         else if (TutorialStep == 1)
         {
@@ -324,7 +324,7 @@ public class PanelSkillUpgrade : PanelBase
     {
         // The tutorial runs while this skill is below level 1, so it stops for good once the free
         // upgrade is saved.
-        ArchiveSkillData archiveSkillData = GlobalDataBase.Instance.QuerySkillDataInArchive("SKL000009");
+        ArchiveSkillData archiveSkillData = GlobalDataBase.Instance.QuerySkillDataInArchive(SkillData.SKILL_Soul_Guardian);
         if(archiveSkillData.Level < 1)
         {
             return true;

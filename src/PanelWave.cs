@@ -70,7 +70,7 @@ public class PanelWave : PanelBase
 
         // The reward uses the day just finished, before DayCount moves on.
         diamondCount = QueryRewardDiamond(currentDay);
-        GlobalDataBase.Instance.AddProp("MNY000002", diamondCount);
+        GlobalDataBase.Instance.AddProp(PropData.PROP_ID_DIAMOND, diamondCount);
         widgetWave.ShowWaveDone();
 
         int showDay = currentDay;

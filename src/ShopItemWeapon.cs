@@ -241,10 +241,9 @@ public class ShopItemWeapon : ShopItem
         }
 
         //--消费物品
-        string playerGold = "MNY000001";
         // Currency is spent before bullets are added. If the spend fails, the weapon is left
         // untouched.
-        if (!GlobalDataBase.Instance.CostProp(playerGold, bulletPrice * bulletCount))
+        if (!GlobalDataBase.Instance.CostProp(PropData.PROP_ID_COIN, bulletPrice * bulletCount))
         {
             return false;
         }

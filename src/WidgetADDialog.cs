@@ -59,9 +59,9 @@ public class WidgetADDialog : WidgetBase
 
         Application.OpenURL(adUrl);
 
-        GlobalDataBase.Instance.AddProp("MNY000002", rewardAmount);
+        GlobalDataBase.Instance.AddProp(PropData.PROP_ID_DIAMOND, rewardAmount);
         // Shows a toast with the same item and amount that was just granted.
-        LoginUIController.Instance.LoginStack.ShowDialog(PanelStack.LoginToast, TostData.Create("MNY000002", rewardAmount));
+        LoginUIController.Instance.LoginStack.ShowDialog(PanelStack.LoginToast, TostData.Create(PropData.PROP_ID_DIAMOND, rewardAmount));
 
         if (goWidgetRoot != null)
         {

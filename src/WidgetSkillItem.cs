@@ -6,7 +6,7 @@ public class WidgetSkillItem : WidgetBase
     public UILabel levelLabel;
     public GameObject goLevelRoot;
 
-    public string skillID = "SKL000001";
+    public string skillID = SkillData.SKILL_Bullet_Storm;
 
     private void Awake()
     {
