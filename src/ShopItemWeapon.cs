@@ -142,20 +142,20 @@ public class ShopItemWeapon : ShopItem
         List<int> weaponTypeInRO = new List<int>();
         switch (weaponType)
         {
-            case 1:
-                weaponTypeInRO.Add(1);
+            case (int)WeaponType_Enum.Knife:
+                weaponTypeInRO.Add((int)WeaponType_Enum.Knife);
                 break;
-            case 2:
-                weaponTypeInRO.Add(2);
+            case (int)WeaponType_Enum.Pistols:
+                weaponTypeInRO.Add((int)WeaponType_Enum.Pistols);
                 break;
-            case 3:
-            case 4:
-            case 5:
-            case 6:
-                weaponTypeInRO.Add(3);
-                weaponTypeInRO.Add(4);
-                weaponTypeInRO.Add(5);
-                weaponTypeInRO.Add(6);
+            case (int)WeaponType_Enum.Shotguns:
+            case (int)WeaponType_Enum.SniperRifle:
+            case (int)WeaponType_Enum.Rifle:
+            case (int)WeaponType_Enum.MachineGun:
+                weaponTypeInRO.Add((int)WeaponType_Enum.Shotguns);
+                weaponTypeInRO.Add((int)WeaponType_Enum.SniperRifle);
+                weaponTypeInRO.Add((int)WeaponType_Enum.Rifle);
+                weaponTypeInRO.Add((int)WeaponType_Enum.MachineGun);
                 break;
         }
 
