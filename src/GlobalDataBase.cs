@@ -314,12 +314,12 @@ public class GlobalDataBase : MonoBehaviour
     /// </summary>
     bool AddWeaponDataInArchive(ArchiveWeaponData archiveData)
     {
-        ArchiveWeaponData WeaponData = QueryWeaponDataInArchive(archiveData.WeaponBaseID);
-        if (WeaponData != null)
+        ArchiveWeaponData weaponData = QueryWeaponDataInArchive(archiveData.WeaponBaseID);
+        if (weaponData != null)
         {
-            WeaponData.Count++;
+            weaponData.Count++;
             Debug.Log("增加既有武器" + archiveData.ToString());
-            dbManagerUser.UpdateTable(WeaponData);
+            dbManagerUser.UpdateTable(weaponData);
             return true;
         }
         Debug.Log("插入新武器" + archiveData.ToString());

@@ -109,18 +109,18 @@ public class PanelDPadLook : PanelBase
                 realSen = GlobalDataBase.Instance.CachedUserData.OpSensitive * 1.5f + 0.5f;
             }
 
-            float LIMIT = 1.0f;
+            float factor_x = 1.0f;
             float factor_y = 1.0f;
             if (SmoothStartLookCount > 0)
             {
                 SmoothStartLookCount--;
-                LIMIT = 8.0f;
+                factor_x = 8.0f;
                 factor_y = 5.0f;
             }
 
             // Example with no smoothing and realSen 1: a 9 pixel x move gives 9/4.5 = 2; each axis
             // is capped at ±16.5.
-            AtomInput.lookDirection = new Vector2(Mathf.Clamp((touchPosCurrent.x - TouchPosOffset.x) * realSen / (pixelSensitivityX * LIMIT), -16.5f, 16.5f), Mathf.Clamp((touchPosCurrent.y - TouchPosOffset.y) * realSen / (pixelSensitivityY * factor_y), -16.5f, 16.5f));
+            AtomInput.lookDirection = new Vector2(Mathf.Clamp((touchPosCurrent.x - TouchPosOffset.x) * realSen / (pixelSensitivityX * factor_x), -16.5f, 16.5f), Mathf.Clamp((touchPosCurrent.y - TouchPosOffset.y) * realSen / (pixelSensitivityY * factor_y), -16.5f, 16.5f));
 
             // Offset is updated every frame, so lookDirection is the per-frame delta, not the
             // distance from touch-down.
