@@ -90,7 +90,7 @@ public class WidgetLoginInfo : WidgetBase
         {
             // Progress is days over the rank-up threshold, e.g. 3 days of 10 gives 0.3; it can
             // exceed 1 if days pass the threshold.
-            expProgress.value = (float)maxDays/ (float)rankUpCond;
+            expProgress.value = (float)maxDays/ rankUpCond;
         }
         if (expPercent != null)
         {

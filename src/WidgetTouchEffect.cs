@@ -23,7 +23,7 @@ public class WidgetTouchEffect : WidgetBase
             // The effect is created once on first click and reused after that.
             if(TouchEffect == null)
             {
-				TouchEffect = MonoBehaviour.Instantiate(goEffectPrefab) as GameObject;
+				TouchEffect = MonoBehaviour.Instantiate(goEffectPrefab);
 				TouchEffect.transform.parent = this.gameObject.transform;
 				particles = TouchEffect.GetComponentsInChildren<ParticleSystem>();
 			}
