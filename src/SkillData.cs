@@ -42,7 +42,7 @@ public class SkillData
     public int Level { get; set; }
 
     /// <summary>
-    /// Soul is presumably the cost in soul currency for this level; Param1 to Param3 are
+    /// Soul is the cost in souls of reaching this level; Param1 to Param3 are
     /// skill-specific numbers whose meaning depends on the ID.
     /// </summary>
     public int Soul { get; set; }

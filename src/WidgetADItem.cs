@@ -250,7 +250,7 @@ public class WidgetADItem : WidgetBase
     }
 
     /// <summary>
-    /// These maps are never touched by the shown code.
+    /// These maps are not used.
     /// </summary>
     private static Dictionary<string, int> orderMap1;
 
