@@ -877,12 +877,12 @@ public class GlobalDataBase : MonoBehaviour
     {
         // Param1 is a percentage cut. Spread 10 with param 30 gives 10 * 70 / 100 = 7, and a param
         // of 100 or more clamps the result to 0.
-        float skillParam1 = num * (100 - GetSkillParam1(SkillData.SKILL_Calm_Hunter)) / 100;
-        if (skillParam1 <= 0)
+        float shotSpread = num * (100 - GetSkillParam1(SkillData.SKILL_Calm_Hunter)) / 100;
+        if (shotSpread <= 0)
         {
-            skillParam1 = 0;
+            shotSpread = 0;
         }
-        return skillParam1;
+        return shotSpread;
     }
 
     public int GetAidPointWithSkill()
@@ -936,12 +936,12 @@ public class GlobalDataBase : MonoBehaviour
     public float GetMercShotSpreadPercentWithSkill(float num)
     {
         // This is the same percentage cut as GetShotSpreadPercentWithSkill, using SKL000013.
-        float skillParam1 = num * (100 - GetSkillParam1(SkillData.SKILL_Merc_Commando)) / 100;
-        if (skillParam1 <= 0)
+        float shotSpread = num * (100 - GetSkillParam1(SkillData.SKILL_Merc_Commando)) / 100;
+        if (shotSpread <= 0)
         {
-            skillParam1 = 0;
+            shotSpread = 0;
         }
-        return skillParam1;
+        return shotSpread;
     }
 
     public int GetGrenadeAmountMaxWithSkill(int num)

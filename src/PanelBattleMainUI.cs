@@ -622,8 +622,8 @@ public class PanelBattleMainUI : PanelBase
         //击杀满一定次数获得补给
         if (enhanceSkillBulletDest != 0 && enhanceSkillBulletAmount != 0)
         {
-            int leftKillA = GlobalDataBase.Instance.CachedUserData.KillCount % enhanceSkillBulletDest;
-            if (leftKillA == 0)
+            int leftKillBullet = GlobalDataBase.Instance.CachedUserData.KillCount % enhanceSkillBulletDest;
+            if (leftKillBullet == 0)
             {
                 AddBullet(enhanceSkillBulletAmount);
             }
@@ -671,24 +671,24 @@ public class PanelBattleMainUI : PanelBase
         // Every owned weapon gets the ammo, not only the one in hand.
         foreach (var item in weaponOrder)
         {
-            var widgetWeapon = item.GetComponent<WeaponBehavior>();
-            if (!widgetWeapon.haveWeapon)
+            var weaponBehavior = item.GetComponent<WeaponBehavior>();
+            if (!weaponBehavior.haveWeapon)
                 continue;
 
-            if (widgetWeapon.ArchiveWeaponData == null || widgetWeapon.WeaponData == null)
+            if (weaponBehavior.ArchiveWeaponData == null || weaponBehavior.WeaponData == null)
             {
-                Debug.Log("武器未找到存档信息！" + widgetWeapon.weaponID);
+                Debug.Log("武器未找到存档信息！" + weaponBehavior.weaponID);
                 continue;
             }
 
             //加子弹
-            widgetWeapon.ammo += bulletCount;
+            weaponBehavior.ammo += bulletCount;
 
             //子弹最大值
-            int maxAmount = (GlobalDataBase.Instance.GetMagMaxWithSkill(widgetWeapon.WeaponData.MagMax) * widgetWeapon.WeaponData.MagCapacity);
+            int maxAmount = (GlobalDataBase.Instance.GetMagMaxWithSkill(weaponBehavior.WeaponData.MagMax) * weaponBehavior.WeaponData.MagCapacity);
 
-            if (widgetWeapon.ammo >= maxAmount)
-                widgetWeapon.ammo = maxAmount;
+            if (weaponBehavior.ammo >= maxAmount)
+                weaponBehavior.ammo = maxAmount;
         }
     }
 

@@ -73,10 +73,9 @@ public class PanelWave : PanelBase
         GlobalDataBase.Instance.AddProp(PropData.PROP_ID_DIAMOND, diamondCount);
         widgetWave.ShowWaveDone();
 
-        int showDay = currentDay;
         currentTotalDays = GlobalDataBase.Instance.CachedUserData.MaxDays;
 
-        int nextDay = showDay;
+        int nextDay = currentDay;
         // After the last wave the day wraps back to 1 and the week count goes up by one.
         if (nextDay >= waveManager.waves.Length)
         {
@@ -112,36 +111,36 @@ public class PanelWave : PanelBase
     /// </summary>
     int QueryRewardDiamond(int days)
     {
-        int num = 1;
+        int rewardDiamond = 1;
         if (days <= 1)
         {
-            num = 2;
+            rewardDiamond = 2;
         }
         else if (days <= 2)
         {
-            num = 5;
+            rewardDiamond = 5;
         }
         else if (days <= 5)
         {
-            num = 8;
+            rewardDiamond = 8;
         }
         else if (days <= 10)
         {
-            num = 10;
+            rewardDiamond = 10;
         }
         else if (days <= 15)
         {
-            num = 12;
+            rewardDiamond = 12;
         }
         else if (days <= 20)
         {
-            num = 16;
+            rewardDiamond = 16;
         }
         else
         {
-            num = 18;
+            rewardDiamond = 18;
         }
-        return num;
+        return rewardDiamond;
     }
 
     void OnFadeOutDone()
