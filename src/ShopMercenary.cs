@@ -1,12 +1,10 @@
 using UnityEngine;
 /// <summary>
 /// 佣兵分类
+/// Mercenary category. It fills its entries on Start.
 /// </summary>
 public class ShopMercenary : ShopCategory
 {
-    /// <summary>
-    /// Mercenary category. It fills its entries on Start.
-    /// </summary>
     void Start()
     {
         Refresh();
